@@ -1,0 +1,114 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+public class AdvertismentManager : MonoBehaviour {
+    // NECESSARY VARIABLE  
+    #region UNITY VARIABLE
+    public static AdvertismentManager instane;
+    public string GameID;
+    #endregion
+
+
+    #region FACEBOOK VARIABLE 
+    private bool Req_Unity;
+    #endregion
+
+    private void Awake()
+    {
+        instane = this;
+    }
+
+    // Use this for initialization
+    void Start () {
+        Advertisement.Initialize(GameID,false);
+    }
+
+
+    public void ShowUnityAd()
+    {
+        if (Advertisement.IsReady())
+        {
+            Advertisement.Show();
+        }
+        else
+        {
+
+            AdsManagerAM.instance.ShowInterstitial();
+        }
+    }
+
+    #region Video Advertisment
+    public void ShowVideoAddCoins()
+    {
+        ShowOptions options = new ShowOptions();
+        options.resultCallback = ResultAddCoins; 
+
+        if (Advertisement.IsReady())
+        {
+            Advertisement.Show("rewardedVideo",options);
+        }
+        else
+        {
+            LevelSelection.instane.DonthaveEnoughCash.SetActive(true);
+        }
+    }
+
+    void ResultAddCoins(ShowResult result)
+    {
+        if (result == ShowResult.Finished)
+        {
+            PlayerPrefs.SetInt("PlayerCoins", PlayerPrefs.GetInt("PlayerCoins") + 500);
+        }
+
+    }
+
+
+    public void ShowVideoRevive()
+    {
+        ShowOptions options = new ShowOptions();
+        options.resultCallback = ResultRevive;
+
+        if (Advertisement.IsReady())
+        {
+            Advertisement.Show("rewardedVideo", options);
+        }
+    }
+
+    void ResultRevive(ShowResult result)
+    {
+        if (result == ShowResult.Finished)
+        {
+            OBDAVIO_GameplayHandler.Instance.btnRevive();
+        }
+
+    }
+    public void ShowVideoForUnlockLevel()
+    {
+        ShowOptions options = new ShowOptions();
+        options.resultCallback = ResultUL;
+
+        if (Advertisement.IsReady())
+        {
+            Advertisement.Show("rewardedVideo", options);
+        }
+        else
+        {
+            LevelSelection.instane.DonthaveEnoughCash.SetActive(true);
+        }
+    }
+    void ResultUL(ShowResult result)
+    {
+        if (result == ShowResult.Finished)
+        {
+            LevelSelection.instane.RevertSettings();
+        }
+
+    } 
+
+
+    #endregion
+
+
+
+
+}
