@@ -116,7 +116,7 @@ public class LevelSelection : MonoBehaviour
 
     public void unlockThisLevel()
     {
-        RewardVideo.instance.ShowAd();
+        AdvertismentManager.instane.ShowVideoForUnlockLevel();
     }
 
     public void Back_UnlockScreen()

@@ -77,7 +77,7 @@ public class OBDAVIO_GameplayHandler : MonoBehaviour {
 		// which makes stage 1 three times as likely as each of the others.
 		int tran = Random.Range(0,5);
 		// Regular mode has to set spawnPoint here in Awake, because SpawnPlayer in Start reads it.
-		if (PlayerPrefs.GetInt ("CurrentMode") == 0) {
+		if (PlayerPrefs.GetInt ("CurrentMode") == 0 && _gameType == GameType.arenaMode) {
 			if (tran == 0) {
 				spawnPoint = SpawnPointStage1;
 				OBDAVIO_ArenaHandler.Instance.wp = OBDAVIO_ArenaHandler.Instance.wp1;
@@ -100,7 +100,7 @@ public class OBDAVIO_GameplayHandler : MonoBehaviour {
 	 
 	void Start (){
 		SpawnPlayer(PlayerPrefs.GetInt("SelectedVehicleIndex"));
-		if(PlayerPrefs.GetInt("CurrentMode") == 1){
+		if(PlayerPrefs.GetInt("CurrentMode") == 1 && _gameType == GameType.arenaMode){
 			OBDAVIO_ArenaHandler.Instance.HUDManagerAM.gameObject.GetComponent<bl_HudManager> ().LocalPlayer = newPlayerVehicle.transform;
 		}
 		// The first boost and missile pickups appear 2 seconds into the round, then every 2.5
@@ -128,7 +128,7 @@ public class OBDAVIO_GameplayHandler : MonoBehaviour {
 	/// </summary>
 	void SpawnPlayer(int carIndex){
 		//If game mode is regular mode. Spawn player car on regular spawn point.
-		if(PlayerPrefs.GetInt("CurrentMode") == 0){
+		if(PlayerPrefs.GetInt("CurrentMode") == 0 || _gameType != GameType.arenaMode){
 			newPlayerVehicle = (GameObject)Instantiate(OBDAVIO_PlayerVehicles.Instance.vehicles[carIndex].vehicle.gameObject, spawnPoint.position, spawnPoint.rotation);
 		} 
 		//Otherwise spawn player car on the arena handler's spawn point.
