@@ -11,7 +11,7 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        static string gameId;
+        internal static string gameId;
 
         public static void Initialize(string gameId, bool testMode)
         {

@@ -99,10 +99,9 @@ namespace UnityEngine
             }
             StepCoroutines(false);
             Pass("LateUpdate");
+            FlushDestroyed();
             StepCoroutines(true);
-
-            foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
-            destroyQueue.Clear();
+            FlushDestroyed();
             if (pendingScene >= 0)
             {
                 if (pendingOperation != null && pendingOperation.progress < 0.9f)
@@ -147,6 +146,14 @@ namespace UnityEngine
             AudioListener.volume = 1;
             AudioListener.pause = false;
             QualitySettings.SetQualityLevel(1);
+            Advertisements.Advertisement.gameId = null;
+            Purchasing.UnityPurchasing.answerPaid = false;
+        }
+
+        static void FlushDestroyed()
+        {
+            foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
+            destroyQueue.Clear();
         }
 
         static void Pass(string message)
