@@ -24,6 +24,7 @@ public static class Game
     {
         RegisterScenes();
         EngineHost.Boot(0);
+        EngineHost.RunFrame();
         Commands(input);
     }
 

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -11,10 +14,15 @@ using Xunit;
 /// </summary>
 public abstract class Play
 {
-    /// <summary>Starts the game (scene 0) with these PlayerPrefs, runs the commands and returns what it printed.</summary>
+    /// <summary>
+    /// Starts the game (scene 0) with these PlayerPrefs, runs the commands and returns what it
+    /// printed. Like a new process, the game's static state starts empty.
+    /// </summary>
     protected static string Start(string commands, params (string key, object value)[] prefs)
     {
         EngineHost.Reset();
+        foreach (FieldInfo f in typeof(IAPManager).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+            if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
         foreach (var (key, value) in prefs) EngineHost.Prefs[key] = value;
         return Run(() => Game.Run(new StringReader(commands)));
     }
@@ -30,13 +38,13 @@ public abstract class Play
     /// <summary>Goes on in the running game.</summary>
     protected static string Then(string commands) => Run(() => Game.Commands(new StringReader(commands)));
 
-    static string Run(System.Action run)
+    static string Run(Action run)
     {
         var output = new StringWriter();
-        TextWriter console = System.Console.Out;
-        System.Console.SetOut(output);
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
         try { run(); }
-        finally { System.Console.SetOut(console); }
+        finally { Console.SetOut(console); }
         return output.ToString();
     }
 
