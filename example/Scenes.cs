@@ -64,7 +64,7 @@ public static class Scenes
         }
         Obj("Player Vehicles").AddComponent<OBDAVIO_PlayerVehicles>().vehicles = new[]
         {
-            Car("Car A", 0, 0.25f, true, true), Car("Car B", 999.5f, 0.35f, true, false), Car("Car C", 5000, 0.5f, false, true)
+            Car("Car A", 0, 0.25f, true, true), Car("Car B", 999.5f, 0.32f, true, false), Car("Car C", 5000, 0.5f, false, true)
         };
     }
 
@@ -167,7 +167,7 @@ public static class Scenes
         modes.levels = new GameObject[0];
     }
 
-    // Shared by the rounds: cars, vehicle camera, HUD with game over panel, gameplay handler
+    // Shared by the rounds: cars, vehicle camera, HUD with game over panel, gameplay handler, pickups
     static OBDAVIO_GameplayHandler Round(GameType type, out OBDAVIO_MenuHandlerGameplay hud)
     {
         Common();
@@ -212,6 +212,10 @@ public static class Scenes
         gh.BoostPrefab = Prefab("Boost", "PowerBoost");
         gh.MissilePowerPrefab = Prefab("Missile Pickup", "PowerMissile");
         gh.BoostPos = new[] { At("Boost Pos 0", null, 10, 10), At("Boost Pos 1", null, 30, 10), At("Boost Pos 2", null, 10, 30) };
+        var pickups = Obj("Collectables").AddComponent<OBDAVIO_CollectableObjects>();
+        string[] names = { pickups.batteryName, pickups.twentyFiveDollarsName, pickups.fiftyDollarsName, pickups.hundredDollarsName, pickups.fiveHundredDollarsName, "Magic Box" };
+        for (int i = 0; i < names.Length; i++) At(names[i], pickups.gameObject, 15 + 2 * i, 20);
+        pickups.transform.Find("Magic Box").gameObject.AddComponent<OBDAVIO_MagicBox>();
         return gh;
     }
 
@@ -278,10 +282,6 @@ public static class Scenes
         a.FinalPlatform.AddComponent<Animator>().enabled = false;
 
         UI<Light>("Sun").flare = new Flare("Sun Flare");
-        var pickups = Obj("Collectables").AddComponent<OBDAVIO_CollectableObjects>();
-        string[] names = { pickups.batteryName, pickups.twentyFiveDollarsName, pickups.fiftyDollarsName, pickups.hundredDollarsName, pickups.fiveHundredDollarsName, "Magic Box" };
-        for (int i = 0; i < names.Length; i++) At(names[i], pickups.gameObject, 15 + 2 * i, 20);
-        pickups.transform.Find("Magic Box").gameObject.AddComponent<OBDAVIO_MagicBox>();
         var siren = Obj("Police Car").AddComponent<OBDAVIO_LightsSiren>();
         siren.sirenOn = siren.flashLightsOn = true;
         siren.lightGroup1 = new[] { UI<Light>("Siren Red", siren.gameObject) };
