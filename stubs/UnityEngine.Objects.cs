@@ -158,8 +158,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -216,7 +214,7 @@ namespace UnityEngine
     }
 
     public class AudioClip : Object { }
-    public class AudioSource : Behaviour { public AudioClip clip; }
+    public class AudioSource : Behaviour { }
     public class Camera : Behaviour { }
     public class FlareLayer : Behaviour { }
 
@@ -254,8 +252,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject { get; internal set; }
-        public Transform transform => gameObject.transform;
-        public Collider collider => gameObject.GetComponent<Collider>();
     }
 
     public class Animator : Behaviour
