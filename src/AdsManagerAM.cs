@@ -80,10 +80,7 @@ public class AdsManagerAM : MonoBehaviour {
         if (interstitial != null && interstitial.IsLoaded())
         {
             interstitial.Show();
-            if (!Req_AdMOB)
-            {
-                RequestInterstitial();
-            }
+            RequestInterstitial();
         }
         else
         {

@@ -5,7 +5,7 @@ using UnityEngine;
 public class RCC_CarControllerV3 : MonoBehaviour
 {
     public bool canControl;
-    public float NoS;
+    public float NoS = 100;    // A full tank, 0..100.
     public float highspeedsteerAngle;
 }
 

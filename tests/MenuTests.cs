@@ -250,6 +250,19 @@ click IAP Manager GetProductPriceFromStore unlockcars");
         o = Then("wait 1.5");
         Assert.Contains("Interstitial shown: interstitial-unit-placeholder", o);
         Assert.False(Active("Ad Panel"));
+        o = Then(@"click Main Menu ModeSelection 1
+click Level Selection CurrentLevel 0
+click Main Menu SelectScene Arena
+click Main Menu StartScene
+wait 3.1
+click Arena Handler SkipIntro
+key Z
+collide Enemy L0-0 Missile(Clone)
+wait 0.1");
+        Assert.Contains("Interstitial shown", o);
+        o = Then("click HUD MainMenu\nwait 0.1\nclick Main Menu LoadAdvertisement\nclick Main Menu LoadAdvertisement\nwait 1.6");
+        Assert.Contains("Interstitial shown", o);
+        Assert.DoesNotContain("Ad shown", o);
     }
 
     [Fact]

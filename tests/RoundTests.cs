@@ -51,6 +51,7 @@ wait 3.1", ("SelectedVehicleIndex", 1));
         Level(2, "trigger " + Car + " Fire Pit\ntrigger " + Car + " 100 Coins Name\nwait 0.1");
         Assert.Equal("3", Text("Enemies Label"));
         Assert.Equal("100", Text("Coins Label"));
+        Assert.Equal(1f, Get<Slider>("NoS Bar").value);
         Assert.Equal(0.95f, Get<Image>("Health Fill").fillAmount, 3);
         Assert.True(Active("Objective Panel"));
         Assert.Equal("Find and kill 3 Enemies to win this level and earn 1000 coins.", Text("Objective Text"));
