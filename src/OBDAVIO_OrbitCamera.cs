@@ -20,7 +20,8 @@ public class OBDAVIO_OrbitCamera : MonoBehaviour {
 
         var rot = transform.eulerAngles;
         x = rot.y;
-        y = rot.x;
+        // Euler x reads 0..360, so an upward pitch (e.g. 355) is folded to its negative angle.
+        y = rot.x > 180 ? rot.x - 360 : rot.x;
 
         if (GetComponent<Rigidbody>()) {
             GetComponent<Rigidbody>().freezeRotation = true;

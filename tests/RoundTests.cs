@@ -263,6 +263,12 @@ wait 3.1", ("SelectedVehicleIndex", 1));
         Assert.NotEqual(light, Get<Light>("Showroom Light 1").color);
         Assert.True(Active("Error Panel"));
         Assert.Equal("You have to earn 999.5 coins too. Or you can buy free coins from here!", Text("Error Text"));
+
+        var tilted = new GameObject("Tilted Camera").AddComponent<OBDAVIO_OrbitCamera>();
+        tilted.transform.eulerAngles = new Vector3(-5, 0, 0);
+        tilted.target = Find("Showroom Spawn Point").transform;
+        Then("wait 0.1");
+        Assert.Equal(-5f, tilted.y, 3);
     }
 
     [Fact]
