@@ -43,7 +43,7 @@ public class AdvertismentManager : MonoBehaviour {
         ShowOptions options = new ShowOptions();
         options.resultCallback = ResultAddCoins; 
 
-        if (Advertisement.IsReady())
+        if (Advertisement.IsReady("rewardedVideo"))
         {
             Advertisement.Show("rewardedVideo",options);
         }
@@ -68,7 +68,7 @@ public class AdvertismentManager : MonoBehaviour {
         ShowOptions options = new ShowOptions();
         options.resultCallback = ResultRevive;
 
-        if (Advertisement.IsReady())
+        if (Advertisement.IsReady("rewardedVideo"))
         {
             Advertisement.Show("rewardedVideo", options);
         }
@@ -87,7 +87,7 @@ public class AdvertismentManager : MonoBehaviour {
         ShowOptions options = new ShowOptions();
         options.resultCallback = ResultUL;
 
-        if (Advertisement.IsReady())
+        if (Advertisement.IsReady("rewardedVideo"))
         {
             Advertisement.Show("rewardedVideo", options);
         }

@@ -253,19 +253,19 @@ public class OBDAVIO_ArenaHandler : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("CurrentMode") == 0)
         {
-            for (int i = 0; i < UnityEngine.Random.Range((5 - OBDAVIO_GameplayHandler.Instance.MinEnemies), (5 - OBDAVIO_GameplayHandler.Instance.MaxEnemies)); i++)
+            for (int i = 0, n = UnityEngine.Random.Range((5 - OBDAVIO_GameplayHandler.Instance.MinEnemies), (5 - OBDAVIO_GameplayHandler.Instance.MaxEnemies)); i < n; i++)
             {
                 Destroy(CarsStage1.transform.GetChild(i).gameObject);
             }
-            for (int i = 0; i < UnityEngine.Random.Range((5 - OBDAVIO_GameplayHandler.Instance.MinEnemies), (5 - OBDAVIO_GameplayHandler.Instance.MaxEnemies)); i++)
+            for (int i = 0, n = UnityEngine.Random.Range((5 - OBDAVIO_GameplayHandler.Instance.MinEnemies), (5 - OBDAVIO_GameplayHandler.Instance.MaxEnemies)); i < n; i++)
             {
                 Destroy(CarsStage2.transform.GetChild(i).gameObject);
             }
-            for (int i = 0; i < UnityEngine.Random.Range((5 - OBDAVIO_GameplayHandler.Instance.MinEnemies), (5 - OBDAVIO_GameplayHandler.Instance.MaxEnemies)); i++)
+            for (int i = 0, n = UnityEngine.Random.Range((5 - OBDAVIO_GameplayHandler.Instance.MinEnemies), (5 - OBDAVIO_GameplayHandler.Instance.MaxEnemies)); i < n; i++)
             {
                 Destroy(CarsStage3.transform.GetChild(i).gameObject);
             }
-            for (int i = 0; i < UnityEngine.Random.Range((5 - OBDAVIO_GameplayHandler.Instance.MinEnemies), (5 - OBDAVIO_GameplayHandler.Instance.MaxEnemies)); i++)
+            for (int i = 0, n = UnityEngine.Random.Range((5 - OBDAVIO_GameplayHandler.Instance.MinEnemies), (5 - OBDAVIO_GameplayHandler.Instance.MaxEnemies)); i < n; i++)
             {
                 Destroy(CarsStage4.transform.GetChild(i).gameObject);
             }

@@ -89,8 +89,8 @@ public class OBDAVIO_CollectableObjects : MonoBehaviour {
 
 	IEnumerator AnimateObjects (){
 		while(true){
-		// Ticks every 0.04 seconds instead of every frame, while Time.deltaTime is still the frame
-		// time, so the spin speed does not follow objectRotateSpeed per second.
+		// Ticks every 0.04 seconds instead of every frame, so each tick turns 0.04 s worth of
+		// objectRotateSpeed per second.
 		yield return new WaitForSeconds(0.04f);
 
 		//Assign player.
@@ -106,7 +106,7 @@ public class OBDAVIO_CollectableObjects : MonoBehaviour {
 
 					// Only pickups within 50 units of the player rotate.
 					if(distance < 50){
-						collectableObjects[i].transform.Rotate(Vector3.up * objectRotateSpeed * Time.deltaTime);
+						collectableObjects[i].transform.Rotate(Vector3.up * objectRotateSpeed * 0.04f);
 					}
 				}
 		}

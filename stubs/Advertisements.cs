@@ -24,6 +24,11 @@ namespace UnityEngine.Advertisements
             return !string.IsNullOrEmpty(gameId);
         }
 
+        public static bool IsReady(string placementId)
+        {
+            return IsReady();
+        }
+
         public static void Show()
         {
             Show("default placement", null);
