@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The main menu's jobs (1-15) and the rules they rest on.</summary>
+/// <summary>The main menu's jobs and the rules they rest on.</summary>
 public class MenuTests : Play
 {
     static string Sprite(string name) => Get<Image>(name).sprite.name;
@@ -13,7 +13,7 @@ public class MenuTests : Play
     static bool Unlocked(int car) => Object.FindObjectOfType<OBDAVIO_PlayerVehicles>().vehicles[car].unlocked;
 
     [Fact]
-    public void Job01_MenuStart()
+    public void MenuStart()
     {
         string o = Start(@"wait 0.1
 click IAP Manager IsInitialized", ("PlayerCoins", 750), ("PlayerVolume", 1), ("LockLevels", 3));
@@ -35,7 +35,7 @@ click IAP Manager IsInitialized", ("PlayerCoins", 750), ("PlayerVolume", 1), ("L
     }
 
     [Fact]
-    public void Job01_EndlessButtonLockedUpToLockLevels2()
+    public void EndlessButtonLockedUpToLockLevels2()
     {
         Start("wait 0.1", ("LockLevels", 2));
         Assert.False(Interactable("Arena Button"));
@@ -44,14 +44,14 @@ click IAP Manager IsInitialized", ("PlayerCoins", 750), ("PlayerVolume", 1), ("L
     }
 
     [Fact]
-    public void Job01_StoreInitialisedAtEachStart()
+    public void StoreInitialisedAtEachStart()
     {
         Assert.Contains("OnInitialized: PASS", Start("wait 0.1"));
         Assert.Contains("OnInitialized: PASS", Restart("wait 0.1"));
     }
 
     [Fact]
-    public void Job01_AllCarsUnlockAppliedAgainAtNextStart()
+    public void AllCarsUnlockAppliedAgainAtNextStart()
     {
         Start("wait 0.1");
         UnityEngine.Purchasing.UnityPurchasing.AnswerPaidForTests(true);
@@ -65,7 +65,7 @@ click Main Menu positiveCarIndex");
     }
 
     [Fact]
-    public void Job01_BannerHiddenBackFromRound()
+    public void BannerHiddenBackFromRound()
     {
         string o = Start(@"click Main Menu ModeSelection 1
 click Main Menu SelectScene Arena
@@ -78,7 +78,7 @@ wait 0.1");
     }
 
     [Fact]
-    public void Job02_Menus()
+    public void Menus()
     {
         Start("click Main Menu EnableMenu Select Vehicle Menu");
         Assert.True(Active("Select Vehicle Menu"));
@@ -97,7 +97,7 @@ wait 0.1");
     }
 
     [Fact]
-    public void Job03_SoundKeptAndAppliedAtNextStart()
+    public void SoundKeptAndAppliedAtNextStart()
     {
         Start("click Main Menu EnableSound");
         Assert.Equal(1, Pref("PlayerVolume"));
@@ -113,7 +113,7 @@ wait 0.1");
     }
 
     [Fact]
-    public void Job04_GraphicsQualityAndLensFlares()
+    public void GraphicsQualityAndLensFlares()
     {
         Start(@"click Main Menu GraphicsMenu
 click Main Menu LowGraphics
@@ -135,7 +135,7 @@ wait 0.02");
     }
 
     [Fact]
-    public void Job05_ControllerType()
+    public void ControllerType()
     {
         Start("click Main Menu OptionsMenu\nwait 0.02");
         Assert.Equal(("Touch On", "Tilt Off"), (Sprite("Touch Button"), Sprite("Tilt Button")));
@@ -148,7 +148,7 @@ wait 0.02");
     }
 
     [Fact]
-    public void Job06_Showroom()
+    public void Showroom()
     {
         Start(@"wait 0.1
 click Main Menu ShowroomMenu
@@ -168,14 +168,14 @@ click Main Menu SelectCar");
     }
 
     [Fact]
-    public void Job06_ShowroomAtOnceAfterStart()
+    public void ShowroomAtOnceAfterStart()
     {
         Assert.DoesNotContain("Exception", Start("click Main Menu ShowroomMenu"));
         Assert.True(Active("Car A(Clone)"));
     }
 
     [Fact]
-    public void Job07_BuyVehicleWithCoins()
+    public void BuyVehicleWithCoins()
     {
         Start(@"wait 0.1
 click Main Menu ShowroomMenu
@@ -189,7 +189,7 @@ click Main Menu BuyVehicle", ("PlayerCoins", 6000));
     }
 
     [Fact]
-    public void Job08_ModeSceneStart()
+    public void ModeSceneStart()
     {
         Start(@"click Main Menu ModeSelection 1
 click Main Menu SelectMode 2
@@ -206,7 +206,7 @@ wait 2.9");
     }
 
     [Fact]
-    public void Job09_FreeCoins()
+    public void FreeCoins()
     {
         Start("click Main Menu btnShowFreeCoinsPanel", ("PlayerCoins", 100));
         Assert.True(Active("Free Coins Panel"));
@@ -224,7 +224,7 @@ click Main Menu btnShowad");
     }
 
     [Fact]
-    public void Job10_StoreAnswersUnpaid()
+    public void StoreAnswersUnpaid()
     {
         string o = Start(@"wait 0.1
 click Main Menu buyAllCars
@@ -240,7 +240,7 @@ click IAP Manager GetProductPriceFromStore unlockcars");
     }
 
     [Fact]
-    public void Job11_InterstitialOnSecondCall()
+    public void InterstitialOnSecondCall()
     {
         Start("click Main Menu LoadAdvertisement");
         Assert.False(Active("Ad Panel"));
@@ -266,7 +266,7 @@ wait 0.1");
     }
 
     [Fact]
-    public void Job12_LinksAndExit()
+    public void LinksAndExit()
     {
         string o = Start(@"click Main Menu RateUS_Link
 click Main Menu MoreGames_Link
@@ -280,7 +280,7 @@ prefs");
     }
 
     [Fact]
-    public void Job13_UnlockedTheLevel()
+    public void UnlockedTheLevel()
     {
         Start(@"click Main Menu OptionsMenu
 click Main Menu UnlockedTheLevel", ("CurrentLevel", 4));
@@ -289,7 +289,7 @@ click Main Menu UnlockedTheLevel", ("CurrentLevel", 4));
     }
 
     [Fact]
-    public void Job14_ModeOwnership()
+    public void ModeOwnership()
     {
         Start("wait 0.1");
         Assert.Equal((1, 1), (Pref("OwnedModeIndex0"), Pref("OwnedModeIndex1")));
@@ -306,7 +306,7 @@ click Main Menu UnlockedTheLevel", ("CurrentLevel", 4));
     }
 
     [Fact]
-    public void Job15_LevelSelection()
+    public void LevelSelection()
     {
         Start(@"click Level Selection CurrentLevel 3
 click Level Selection ShowUnlockLevelsScreen", ("LockLevels", 5));

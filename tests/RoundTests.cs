@@ -23,7 +23,7 @@ public class RoundTests : Play
     static RCC_AIWaypointsContainer Waypoints(int i) => Get<RCC_AIWaypointsContainer>("Waypoints " + i);
 
     [Fact]
-    public void Job16_RoundStartFromMenu()
+    public void RoundStartFromMenu()
     {
         string output = Start(@"click Main Menu ModeSelection 1
 click Level Selection CurrentLevel 2
@@ -46,7 +46,7 @@ wait 3.1", ("SelectedVehicleIndex", 1));
     }
 
     [Fact]
-    public void Job17_Hud()
+    public void Hud()
     {
         Level(2, "trigger " + Car + " Fire Pit\ntrigger " + Car + " 100 Coins Name\nwait 0.1");
         Assert.Equal("3", Text("Enemies Label"));
@@ -65,7 +65,7 @@ wait 3.1", ("SelectedVehicleIndex", 1));
     }
 
     [Fact]
-    public void Job18_Combat()
+    public void Combat()
     {
         Level(2, "click Arena Handler btnMissile");
         GameObject missile = Find("Missile(Clone)");
@@ -89,7 +89,7 @@ wait 3.1", ("SelectedVehicleIndex", 1));
     }
 
     [Fact]
-    public void Job19_EndlessStages()
+    public void EndlessStages()
     {
         Round("Arena", "trigger " + Car + " EnterenceStage4", ("CurrentMode", 0), ("SkipInro", 1));
         Assert.Equal(new[] { false, false, false, true }, new[] { 1, 2, 3, 4 }.Select(i => Active("Waypoints " + i)));
@@ -100,7 +100,7 @@ wait 3.1", ("SelectedVehicleIndex", 1));
     }
 
     [Fact]
-    public void Job20_Winning()
+    public void Winning()
     {
         string output = Level(0, Kill("Enemy L0-0") + "wait 0.1", ("PlayerCoins", 100));
         Assert.True(Active("Game Complete Canvas"));
@@ -122,7 +122,7 @@ wait 3.1", ("SelectedVehicleIndex", 1));
     }
 
     [Fact]
-    public void Job21_HealthZeroShowsRevivePanel()
+    public void HealthZeroShowsRevivePanel()
     {
         Level(2, Burn + "wait 0.1");
         Assert.True(Active("Pre Game Over Panel"));
@@ -167,7 +167,7 @@ wait 3.1", ("SelectedVehicleIndex", 1));
     }
 
     [Fact]
-    public void Job22_InRoundMenu()
+    public void InRoundMenu()
     {
         Level(3, "click HUD OptionsMenu");
         Assert.True(Active("Pause Menu"));
@@ -189,7 +189,7 @@ wait 3.1", ("SelectedVehicleIndex", 1));
     }
 
     [Fact]
-    public void Job23_Pickups()
+    public void Pickups()
     {
         string[] names = { "Battery Name", "25 Coins Name", "50 Coins Name", "100 Coins Name", "500 Coins Name", "Magic Box" };
         Level(2, "wait 0.5");
@@ -225,7 +225,7 @@ wait 3.1", ("SelectedVehicleIndex", 1));
     }
 
     [Fact]
-    public void Job24_Highway()
+    public void Highway()
     {
         Start("click Main Menu SelectMode 1\nclick Main Menu SelectScene Highway\nclick Main Menu StartScene\nwait 3.1");
         GameObject car = Find(Car);
@@ -242,7 +242,7 @@ wait 3.1", ("SelectedVehicleIndex", 1));
     }
 
     [Fact]
-    public void Job25_FreeRoam()
+    public void FreeRoam()
     {
         Start("click Main Menu SelectScene FreeRoam\nclick Main Menu StartScene\nwait 3.1\nmove " + Car + " 50 0 50\nwait 0.1");
         Assert.Equal(new Vector3(50, 2, 44), Pos("Vehicle Camera"));
@@ -250,7 +250,7 @@ wait 3.1", ("SelectedVehicleIndex", 1));
     }
 
     [Fact]
-    public void Job26_MenuDressing()
+    public void MenuDressing()
     {
         Start("wait 1");
         float angle = Find("Turntable").transform.eulerAngles.y;
@@ -272,7 +272,7 @@ wait 3.1", ("SelectedVehicleIndex", 1));
     }
 
     [Fact]
-    public void Job26_RoundDressing()
+    public void RoundDressing()
     {
         Level(2, "click Total Display Display 250");
         Assert.Equal("250", Text("Total Display"));
