@@ -54,7 +54,7 @@ public class OBDAVIO_CoinsPooling : MonoBehaviour {
 		//For each pooled objects.
     	for(int i=0; i<coins.Length; i++){ 
 			//Process coin assets.
-    		GameObject tempObject= (GameObject)Instantiate(coins[i]);
+    		GameObject tempObject= Instantiate(coins[i]);
 			tempObject.transform.parent = transform;
 			tempObject.transform.localPosition = Vector3.zero;
 

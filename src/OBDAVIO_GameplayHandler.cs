@@ -112,11 +112,11 @@ public class OBDAVIO_GameplayHandler : MonoBehaviour {
 		cooldownTimeForVideoAd += Time.deltaTime;
 		genTimer -= Time.deltaTime;
 		if (genTimer <= 0) {
-			GameObject g = (GameObject)Instantiate (BoostPrefab);
+			GameObject g = Instantiate (BoostPrefab);
 			// The boost and missile positions are drawn separately, so both can land on the same
 			// point.
 			g.transform.position = BoostPos [Random.Range (0, BoostPos.Length)].position;
-			GameObject a = (GameObject)Instantiate(MissilePowerPrefab);
+			GameObject a = Instantiate(MissilePowerPrefab);
 			a.transform.position = BoostPos [Random.Range (0, BoostPos.Length)].position;
 			genTimer = 2.5f;
 		}
@@ -129,10 +129,10 @@ public class OBDAVIO_GameplayHandler : MonoBehaviour {
 	void SpawnPlayer(int carIndex){
 		//If game mode is regular mode. Spawn player car on regular spawn point.
 		if(PlayerPrefs.GetInt("CurrentMode") == 0 || _gameType != GameType.arenaMode){
-			newPlayerVehicle = (GameObject)Instantiate(OBDAVIO_PlayerVehicles.Instance.vehicles[carIndex].vehicle.gameObject, spawnPoint.position, spawnPoint.rotation);
+			newPlayerVehicle = Instantiate(OBDAVIO_PlayerVehicles.Instance.vehicles[carIndex].vehicle.gameObject, spawnPoint.position, spawnPoint.rotation);
 		} 
 		//Otherwise spawn player car on the arena handler's spawn point.
-		else { newPlayerVehicle = (GameObject)Instantiate(OBDAVIO_PlayerVehicles.Instance.vehicles[carIndex].vehicle.gameObject, OBDAVIO_ArenaHandler.Instance.Am_SpawnPoint.position, OBDAVIO_ArenaHandler.Instance.Am_SpawnPoint.rotation); 
+		else { newPlayerVehicle = Instantiate(OBDAVIO_PlayerVehicles.Instance.vehicles[carIndex].vehicle.gameObject, OBDAVIO_ArenaHandler.Instance.Am_SpawnPoint.position, OBDAVIO_ArenaHandler.Instance.Am_SpawnPoint.rotation); 
 			if(PlayerPrefs.GetInt("CurrentMode") == 1){
 				OBDAVIO_ArenaHandler.Instance.HUDManagerAM.gameObject.GetComponent<bl_HudManager> ().LocalPlayer = newPlayerVehicle.transform;
 			}

@@ -225,7 +225,7 @@ public class OBDAVIO_MenuHandlerGameplay : MonoBehaviour {
         ObejctivePanel.SetActive(true);
 
         // In mode 0 the label is "killed / total", so the message quotes that whole string.
-        ObjText.text = "Find and kill " + enemiesLeftLabel.text.ToString() + " Enemies to win this level and earn 1000 coins.";
+        ObjText.text = "Find and kill " + enemiesLeftLabel.text + " Enemies to win this level and earn 1000 coins.";
         // Panel hides itself after 5 s; objck stops it reopening.
         Invoke("hideObjectivePanel", 5f);
         objck = false;

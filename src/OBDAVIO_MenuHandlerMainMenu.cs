@@ -124,7 +124,7 @@ public class OBDAVIO_MenuHandlerMainMenu : MonoBehaviour
         for (int i = 0; i < OBDAVIO_PlayerVehicles.Instance.vehicles.Length; i++)
         {
 
-            GameObject spawnedVehicle = Instantiate(OBDAVIO_PlayerVehicles.Instance.vehicles[i].vehicle.gameObject, spawnTransform.position, spawnTransform.rotation) as GameObject;
+            GameObject spawnedVehicle = Instantiate(OBDAVIO_PlayerVehicles.Instance.vehicles[i].vehicle.gameObject, spawnTransform.position, spawnTransform.rotation);
             spawnedVehicle.SendMessage("DisableController", SendMessageOptions.DontRequireReceiver);
             spawnedVehicle.SetActive(false);
             spawnedPlayerVehicles.Add(spawnedVehicle);
