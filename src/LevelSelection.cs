@@ -63,9 +63,7 @@ public class LevelSelection : MonoBehaviour
 
         yield return new WaitForSeconds(3f);
 
-        AsyncOperation asyn = SceneManager.LoadSceneAsync("Gun_Selection");
-
-        yield return asyn;
+        yield return SceneManager.LoadSceneAsync("Gun_Selection");
 
     }
 
@@ -74,9 +72,7 @@ public class LevelSelection : MonoBehaviour
     {
         yield return new WaitForSeconds(3f);
 
-        AsyncOperation asyn = SceneManager.LoadSceneAsync("Levels");
-
-        yield return asyn;
+        yield return SceneManager.LoadSceneAsync("Levels");
 
     }
 

@@ -8,10 +8,6 @@ public class OBDAVIO_ArenaHandler : MonoBehaviour
 {
     private static OBDAVIO_ArenaHandler _Instance;
 
-    public OBDAVIO_ArenaHandler()
-    {
-    }
-
     public static OBDAVIO_ArenaHandler Instance
     {
         get

@@ -41,16 +41,14 @@ public class OBDAVIO_LevelHandler : MonoBehaviour {
 				//Enable touch controller.
 				modes[i].GetComponent<BoxCollider>().enabled = true;
 				//Disable lock panel.
-				GameObject priceLabelLabel = modes[i].transform.Find("Price Label").gameObject;
-				priceLabelLabel.SetActive(false);
+				modes[i].transform.Find("Price Label").gameObject.SetActive(false);
 			} 
 			//If user has not mode.
 			else {
 				//Disable touch controller.
 				modes[i].GetComponent<BoxCollider>().enabled = false;
 				//Enable lock panel.
-				GameObject priceLabelLabel = modes[i].transform.Find("Price Label").gameObject;
-				priceLabelLabel.SetActive(true);
+				modes[i].transform.Find("Price Label").gameObject.SetActive(true);
 			}
 		}
 	} 
