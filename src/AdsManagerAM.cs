@@ -71,7 +71,7 @@ public class AdsManagerAM : MonoBehaviour {
         }
         else
         {
-            AdvertismentManager.instane.ShowUnityAd();
+            AdvertismentManager.instance.ShowUnityAd();
         }
     }
 

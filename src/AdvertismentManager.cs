@@ -4,7 +4,7 @@ using UnityEngine.Advertisements;
 public class AdvertismentManager : MonoBehaviour {
     // NECESSARY VARIABLE  
     #region UNITY VARIABLE
-    public static AdvertismentManager instane;
+    public static AdvertismentManager instance;
     public string GameID;
     #endregion
 
@@ -15,7 +15,7 @@ public class AdvertismentManager : MonoBehaviour {
 
     private void Awake()
     {
-        instane = this;
+        instance = this;
     }
 
     // Use this for initialization
@@ -49,7 +49,7 @@ public class AdvertismentManager : MonoBehaviour {
         }
         else
         {
-            LevelSelection.instane.DonthaveEnoughCash.SetActive(true);
+            LevelSelection.instance.DonthaveEnoughCash.SetActive(true);
         }
     }
 
@@ -93,14 +93,14 @@ public class AdvertismentManager : MonoBehaviour {
         }
         else
         {
-            LevelSelection.instane.DonthaveEnoughCash.SetActive(true);
+            LevelSelection.instance.DonthaveEnoughCash.SetActive(true);
         }
     }
     void ResultUL(ShowResult result)
     {
         if (result == ShowResult.Finished)
         {
-            LevelSelection.instane.RevertSettings();
+            LevelSelection.instance.RevertSettings();
         }
 
     } 

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 
 public class LevelSelection : MonoBehaviour
 {
-    public static LevelSelection instane;
+    public static LevelSelection instance;
     public GameObject UnlockLevelScreen;
     public GameObject DonthaveEnoughCash;
     public GameObject Levels;
@@ -22,7 +22,7 @@ public class LevelSelection : MonoBehaviour
 
     private void Awake()
     {
-        instane = this;
+        instance = this;
         Time.timeScale = 1;
         unlockLevels = PlayerPrefs.GetInt("LockLevels");
         if (unlockLevels >= Buttons_Levels.Length)
@@ -112,7 +112,7 @@ public class LevelSelection : MonoBehaviour
 
     public void unlockThisLevel()
     {
-        AdvertismentManager.instane.ShowVideoForUnlockLevel();
+        AdvertismentManager.instance.ShowVideoForUnlockLevel();
     }
 
     public void Back_UnlockScreen()

@@ -222,7 +222,7 @@ public class OBDAVIO_GameplayHandler : MonoBehaviour {
 	}
 
 	public void btnShowad(){
-		AdvertismentManager.instane.ShowVideoRevive ();
+		AdvertismentManager.instance.ShowVideoRevive ();
 	}
 	public void btnRevive(){
 		// Destroys the old arena car and spawns a new one; the arena handler gets the new car only

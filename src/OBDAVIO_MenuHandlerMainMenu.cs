@@ -178,7 +178,7 @@ public class OBDAVIO_MenuHandlerMainMenu : MonoBehaviour
     public void btnShowad()
 	{
         FreCoinsPanel.SetActive(false);
-        AdvertismentManager.instane.ShowVideoAddCoins();
+        AdvertismentManager.instance.ShowVideoAddCoins();
     }
     #region UI Functions
 
