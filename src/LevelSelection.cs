@@ -76,9 +76,9 @@ public class LevelSelection : MonoBehaviour
 
     }
 
-    IEnumerator LoadLevelWithRealProgressBar(int a)
+    IEnumerator LoadLevelWithRealProgressBar(int sceneIndex)
     {
-        ao = SceneManager.LoadSceneAsync(a);
+        ao = SceneManager.LoadSceneAsync(sceneIndex);
         ao.allowSceneActivation = true;
 
 
@@ -96,9 +96,9 @@ public class LevelSelection : MonoBehaviour
         }
     }
 
-    public void CurrentLevel(int LoadLevel)
+    public void CurrentLevel(int level)
     {
-        PlayerPrefs.SetInt("CurrentLevel", LoadLevel);
+        PlayerPrefs.SetInt("CurrentLevel", level);
     }
     public void ShowUnlockLevelsScreen_Back()
     {

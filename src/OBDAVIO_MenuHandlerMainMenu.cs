@@ -286,9 +286,9 @@ public class OBDAVIO_MenuHandlerMainMenu : MonoBehaviour
         PlayerPrefs.SetInt("SelectedVehicleIndex", vehicleIndex);
     }
 
-    public void SelectScene(string selectedLevelIndex)
+    public void SelectScene(string sceneName)
     {
-        PlayerPrefs.SetString("SceneIndex", selectedLevelIndex);
+        PlayerPrefs.SetString("SceneIndex", sceneName);
     }
     public void SelectMode(int selectedModeIndex)
     {
