@@ -240,7 +240,7 @@ public class OBDAVIO_ArenaHandler : MonoBehaviour
                 AICars = CLGameObject.transform.GetChild(0).gameObject;
             }
         }
-        ck = false;
+        winAdShown = false;
         AdsManagerAM.instance.ShowBanner();
     }
 
@@ -318,7 +318,7 @@ public class OBDAVIO_ArenaHandler : MonoBehaviour
         }
     }
     // Update is called once per frame
-    bool ck,RUCk;
+    bool winAdShown,rateUsShown;
     void Update()
     {
         if (PlayerPrefs.GetInt("CurrentMode") == 0)
@@ -340,10 +340,10 @@ public class OBDAVIO_ArenaHandler : MonoBehaviour
             else
             {
                 
-                    if (!ck)
+                    if (!winAdShown)
                     {
                         AdsManagerAM.instance.ShowAd();
-                        ck = true;
+                        winAdShown = true;
                     }
 
 
@@ -357,7 +357,7 @@ public class OBDAVIO_ArenaHandler : MonoBehaviour
                 GCText.text = PlayerPrefs.GetInt("PlayerCoins").ToString();
                 gameOver = true;
                 
-                    if (!RUCk && PlayerPrefs.GetInt("RateUs")==0 && OBDAVIO_MenuHandlerGameplay.Instance.rateusCounter==0)
+                    if (!rateUsShown && PlayerPrefs.GetInt("RateUs")==0 && OBDAVIO_MenuHandlerGameplay.Instance.rateusCounter==0)
                 {
                     OBDAVIO_MenuHandlerGameplay.Instance.RatusPanel.SetActive(true);
                     OBDAVIO_MenuHandlerGameplay.Instance.rateusCounter++;
@@ -365,7 +365,7 @@ public class OBDAVIO_ArenaHandler : MonoBehaviour
                     {
                         OBDAVIO_MenuHandlerGameplay.Instance.rateusCounter = 0;
                     }
-                    RUCk = true;
+                    rateUsShown = true;
                 }
             }
        

@@ -75,18 +75,18 @@ public class OBDAVIO_GameplayHandler : MonoBehaviour {
 		}
 		// Random.Range over ints gives 0 to 4, so the values 3 and 4 both fall back to stage 1,
 		// which makes stage 1 three times as likely as each of the others.
-		int tran = Random.Range(0,5);
+		int stageIndex = Random.Range(0,5);
 		// Regular mode has to set spawnPoint here in Awake, because SpawnPlayer in Start reads it.
 		if (PlayerPrefs.GetInt ("CurrentMode") == 0 && _gameType == GameType.arenaMode) {
-			if (tran == 0) {
+			if (stageIndex == 0) {
 				spawnPoint = SpawnPointStage1;
 				OBDAVIO_ArenaHandler.Instance.wp = OBDAVIO_ArenaHandler.Instance.wp1;
 				OBDAVIO_ArenaHandler.Instance.AICars = OBDAVIO_ArenaHandler.Instance.CarsStage1;
-			} else if (tran == 1) {
+			} else if (stageIndex == 1) {
 				spawnPoint = SpawnPointStage2;
 				OBDAVIO_ArenaHandler.Instance.wp = OBDAVIO_ArenaHandler.Instance.wp2;
 				OBDAVIO_ArenaHandler.Instance.AICars = OBDAVIO_ArenaHandler.Instance.CarsStage2;
-			} else if (tran == 2) {
+			} else if (stageIndex == 2) {
 				spawnPoint = SpawnPointStage3;
 				OBDAVIO_ArenaHandler.Instance.wp = OBDAVIO_ArenaHandler.Instance.wp3;
 				OBDAVIO_ArenaHandler.Instance.AICars = OBDAVIO_ArenaHandler.Instance.CarsStage3;
@@ -112,12 +112,12 @@ public class OBDAVIO_GameplayHandler : MonoBehaviour {
 		cooldownTimeForVideoAd += Time.deltaTime;
 		genTimer -= Time.deltaTime;
 		if (genTimer <= 0) {
-			GameObject g = Instantiate (BoostPrefab);
+			GameObject boost = Instantiate (BoostPrefab);
 			// The boost and missile positions are drawn separately, so both can land on the same
 			// point.
-			g.transform.position = BoostPos [Random.Range (0, BoostPos.Length)].position;
-			GameObject a = Instantiate(MissilePowerPrefab);
-			a.transform.position = BoostPos [Random.Range (0, BoostPos.Length)].position;
+			boost.transform.position = BoostPos [Random.Range (0, BoostPos.Length)].position;
+			GameObject missilePower = Instantiate(MissilePowerPrefab);
+			missilePower.transform.position = BoostPos [Random.Range (0, BoostPos.Length)].position;
 			genTimer = 2.5f;
 		}
 	}

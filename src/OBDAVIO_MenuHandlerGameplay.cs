@@ -60,7 +60,7 @@ public class OBDAVIO_MenuHandlerGameplay : MonoBehaviour {
     public GameObject RatusPanel;
     public GameObject ObejctivePanel;
     public Text ObjText;
-    private bool objck;
+    private bool objectiveToShow;
     void Start() {
         // PlayerVolume is inverted: 0 or missing means sound on, 1 means muted.
         if (!PlayerPrefs.HasKey("PlayerVolume"))
@@ -90,7 +90,7 @@ public class OBDAVIO_MenuHandlerGameplay : MonoBehaviour {
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // Lets the objective panel show once, on the first HUD refresh with an arena present.
-        objck = true;
+        objectiveToShow = true;
     }
 
 
@@ -202,7 +202,7 @@ public class OBDAVIO_MenuHandlerGameplay : MonoBehaviour {
                         enemiesLeftLabel.text = OBDAVIO_ArenaHandler.Instance.RemainingAICars.ToString();
                     }
                     
-                    if (objck)
+                    if (objectiveToShow)
                     {
                         // Must run after the label is set, since the objective text copies it.
                         showObjective();
@@ -226,9 +226,9 @@ public class OBDAVIO_MenuHandlerGameplay : MonoBehaviour {
 
         // In mode 0 the label is "killed / total", so the message quotes that whole string.
         ObjText.text = "Find and kill " + enemiesLeftLabel.text + " Enemies to win this level and earn 1000 coins.";
-        // Panel hides itself after 5 s; objck stops it reopening.
+        // Panel hides itself after 5 s; objectiveToShow stops it reopening.
         Invoke("hideObjectivePanel", 5f);
-        objck = false;
+        objectiveToShow = false;
     }
     public void hideObjectivePanel()
     {

@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class destroyMe : MonoBehaviour
 {
-    float timerD;
+    float destroyTimer;
 
     void Start()
     {
-        timerD = 15f;
+        destroyTimer = 15f;
     }
 
     // Update is called once per frame
@@ -17,12 +17,12 @@ public class destroyMe : MonoBehaviour
             // Missiles move 100 units per second along their local forward axis.
             transform.Translate(0, 0, 100 * Time.deltaTime);
         }
-        if (timerD > 0)
+        if (destroyTimer > 0)
         {
-            timerD -= Time.deltaTime;
+            destroyTimer -= Time.deltaTime;
 
             // Destroyed at 1 second remaining, so objects live about 14 seconds.
-            if (timerD <= 1)
+            if (destroyTimer <= 1)
             {
                 Object.Destroy(this.gameObject);
             }
