@@ -11,7 +11,7 @@ public class OBDAVIO_ControllerType : MonoBehaviour {
 
 	public Sprite enabledTexture;
 	Sprite defaultTexture;
-	UnityEngine.UI.Image sprite;
+	UnityEngine.UI.Image image;
 
 
 	void Awake ()
@@ -19,7 +19,7 @@ public class OBDAVIO_ControllerType : MonoBehaviour {
 		// The sprite set in the editor is taken as the unselected look, so the Image must exist
 		// before Awake runs.
 		defaultTexture = GetComponent<UnityEngine.UI.Image>().sprite;
-		sprite = GetComponent<UnityEngine.UI.Image>();
+		image = GetComponent<UnityEngine.UI.Image>();
 	}
 
 	/// <summary>
@@ -52,23 +52,23 @@ public class OBDAVIO_ControllerType : MonoBehaviour {
 	/// </summary>
 	void Update(){
 		//If user want touch buttons, but button texture is not enabled texture. Assign enabled texture to it.
-		if(PlayerPrefs.GetInt("ControllerType", 0) == 0 && _controllerType == controllerType.keypad && sprite.sprite != enabledTexture){
-			sprite.sprite = enabledTexture;
+		if(PlayerPrefs.GetInt("ControllerType", 0) == 0 && _controllerType == controllerType.keypad && image.sprite != enabledTexture){
+			image.sprite = enabledTexture;
 		}
 
 		//If user want accelerometer, but touch buttons texture is not default texture. Assign default texture to it.
-		if(PlayerPrefs.GetInt("ControllerType", 0) == 1 && _controllerType == controllerType.keypad && sprite.sprite != defaultTexture){
-			sprite.sprite = defaultTexture;
+		if(PlayerPrefs.GetInt("ControllerType", 0) == 1 && _controllerType == controllerType.keypad && image.sprite != defaultTexture){
+			image.sprite = defaultTexture;
 		}
 
 		//If user want accelerometer, but button texture is not enabled texture. Assign enabled texture to it.
-		if(PlayerPrefs.GetInt("ControllerType", 0) == 1 && _controllerType == controllerType.accelerometer && sprite.sprite != enabledTexture){
-			sprite.sprite = enabledTexture;
+		if(PlayerPrefs.GetInt("ControllerType", 0) == 1 && _controllerType == controllerType.accelerometer && image.sprite != enabledTexture){
+			image.sprite = enabledTexture;
 		}
 
 		//If user want touch buttons, but accelerometer texture is not default texture. Assign default texture to it.
-		if(PlayerPrefs.GetInt("ControllerType", 0) == 0 && _controllerType == controllerType.accelerometer && sprite.sprite != defaultTexture){
-			sprite.sprite = defaultTexture;
+		if(PlayerPrefs.GetInt("ControllerType", 0) == 0 && _controllerType == controllerType.accelerometer && image.sprite != defaultTexture){
+			image.sprite = defaultTexture;
 		}
 	} 
 

@@ -5,13 +5,13 @@ using UnityEngine;
 /// </summary>
 public class OBDAVIO_GraphicsLensFlares : MonoBehaviour {
 
-	UnityEngine.UI.Image sprite;
+	UnityEngine.UI.Image image;
 	public Sprite onSprite;
 	Sprite offSprite;
 
 	void Awake (){
-		sprite = GetComponent<UnityEngine.UI.Image>();
-		offSprite = sprite.sprite;
+		image = GetComponent<UnityEngine.UI.Image>();
+		offSprite = image.sprite;
 	}
 
 	/// <summary>
@@ -28,12 +28,12 @@ public class OBDAVIO_GraphicsLensFlares : MonoBehaviour {
 
 	void Update(){
 		if(PlayerPrefs.GetInt("LensFlares", 1) == 1){
-			if(sprite.sprite != onSprite){
-				sprite.sprite = onSprite;
+			if(image.sprite != onSprite){
+				image.sprite = onSprite;
 			}
 		} else {
-			if(sprite.sprite != offSprite){
-				sprite.sprite = offSprite;
+			if(image.sprite != offSprite){
+				image.sprite = offSprite;
 			}
 		} 
 	} 

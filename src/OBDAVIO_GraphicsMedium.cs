@@ -6,23 +6,23 @@ using UnityEngine;
 /// </summary>
 public class OBDAVIO_GraphicsMedium : MonoBehaviour {
 
-	UnityEngine.UI.Image sprite;
+	UnityEngine.UI.Image image;
 	public Sprite onSprite;
 	Sprite offSprite;
 
 	void Awake (){
-		sprite = GetComponent<UnityEngine.UI.Image>();
-		offSprite = sprite.sprite;
+		image = GetComponent<UnityEngine.UI.Image>();
+		offSprite = image.sprite;
 	}
 
 	void Update(){
 		if(QualitySettings.GetQualityLevel() == 1){
-			if(sprite.sprite != onSprite){
-				sprite.sprite = onSprite;
+			if(image.sprite != onSprite){
+				image.sprite = onSprite;
 			}
 		} else {
-			if(sprite.sprite != offSprite){
-				sprite.sprite = offSprite;
+			if(image.sprite != offSprite){
+				image.sprite = offSprite;
 			}
 		} 
 	}

@@ -26,35 +26,35 @@ public class OBDAVIO_LightsSiren : MonoBehaviour {
             // slice, e.g. time 2.15 gives (int)2 % 2 == 0 and (int)3 % 3 == 0.
             if (Mathf.Approximately((int)Time.time % 2, 0) && Mathf.Approximately((int)(Time.time * 20) % 3, 0))
             {
-                foreach (Light lights in lightGroup1)
+                foreach (Light light in lightGroup1)
                 {
                     // Rising uses a factor of 50 against 10 for falling, so lights snap on and
                     // fade off; above 1/50 s per frame the lerp overshoots and sets the target
                     // outright.
-                    lights.intensity = Mathf.Lerp(lights.intensity, 3, Time.deltaTime * 50);
+                    light.intensity = Mathf.Lerp(light.intensity, 3, Time.deltaTime * 50);
                 }
             }
             else
             {
-                foreach (Light lights in lightGroup1)
+                foreach (Light light in lightGroup1)
                 {
-                    lights.intensity = Mathf.Lerp(lights.intensity, 0, Time.deltaTime * 10);
+                    light.intensity = Mathf.Lerp(light.intensity, 0, Time.deltaTime * 10);
                 }
 
                 // Group 2 flashes only in odd seconds, which alternates the two colour groups
                 // second by second.
                 if (Mathf.Approximately((int)(Time.time * 20) % 3, 0))
                 {
-                    foreach (Light lights in lightGroup2)
+                    foreach (Light light in lightGroup2)
                 {
-                        lights.intensity = Mathf.Lerp(lights.intensity, 3, Time.deltaTime * 50);
+                        light.intensity = Mathf.Lerp(light.intensity, 3, Time.deltaTime * 50);
                     }
                 }
                 else
                 {
-                    foreach (Light lights in lightGroup2)
+                    foreach (Light light in lightGroup2)
                     {
-                        lights.intensity = Mathf.Lerp(lights.intensity, 0, Time.deltaTime * 10);
+                        light.intensity = Mathf.Lerp(light.intensity, 0, Time.deltaTime * 10);
                     }
                 }
             }
@@ -63,16 +63,16 @@ public class OBDAVIO_LightsSiren : MonoBehaviour {
             // 0.1 s window.
             if (Mathf.Approximately((int)(Time.time * 10) % 40, 0))
             {
-                foreach (Light lights in headLights)
+                foreach (Light light in headLights)
                 {
-                    lights.intensity = Mathf.Lerp(lights.intensity, 3, Time.deltaTime * 50);
+                    light.intensity = Mathf.Lerp(light.intensity, 3, Time.deltaTime * 50);
                 }
             }
             else
             {
-                foreach (Light lights in headLights)
+                foreach (Light light in headLights)
                 {
-                    lights.intensity = Mathf.Lerp(lights.intensity, 0, Time.deltaTime * 10);
+                    light.intensity = Mathf.Lerp(light.intensity, 0, Time.deltaTime * 10);
                 }
             }
         }
@@ -87,17 +87,17 @@ public class OBDAVIO_LightsSiren : MonoBehaviour {
                 // even slices leave it as it is.
                 if (Mathf.Approximately((int)(Time.time * 20) % 20, 0))
                 {
-                    foreach (Light lights in lightGroup1)
+                    foreach (Light light in lightGroup1)
                     {
-                        lights.intensity = Mathf.Lerp(lights.intensity, 3, Time.deltaTime * 50);
+                        light.intensity = Mathf.Lerp(light.intensity, 3, Time.deltaTime * 50);
                     }
                 }
             }
             else
             {
-                foreach (Light lights in lightGroup1)
+                foreach (Light light in lightGroup1)
                 {
-                    lights.intensity = Mathf.Lerp(lights.intensity, 0, Time.deltaTime * 10);
+                    light.intensity = Mathf.Lerp(light.intensity, 0, Time.deltaTime * 10);
                 }
             }
         }
